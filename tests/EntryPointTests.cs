@@ -65,7 +65,7 @@ public sealed class EntryPointTests
                 ("ERROR", "error", null),
                 ("INFO", "information", null),
                 ("WARN", "warning", null),
-                ("WARN", "fatal", null),
+                ("ERROR", "fatal", null),
             },
             log.Entries.TakeLast(5));
     }

@@ -20,15 +20,15 @@ namespace Plugin.LogEventSinks
         {
             string logMessage = logEvent.RenderMessage(_formatProvider);
 
-            // Fatal, Debug and Verbose are not matched below and fall through to Warn, as do
-            // warnings; exceptions are kept only for Error.
-            if (logEvent.Level==LogEventLevel.Error && logEvent.Exception != null)
+            // Fatal is written as Error; Debug and Verbose are not matched below and fall through
+            // to Warn, as do warnings; exceptions are kept for Error and Fatal.
+            if (logEvent.Level>=LogEventLevel.Error && logEvent.Exception != null)
             {
                 Resto.Front.Api.PluginContext.Log.Error(logMessage, logEvent.Exception);
                 return;
             }
 
-            if (logEvent.Level==LogEventLevel.Error)
+            if (logEvent.Level>=LogEventLevel.Error)
             {
                 Resto.Front.Api.PluginContext.Log.Error(logMessage);
                 return;
