@@ -129,8 +129,6 @@ namespace Plugin
             catch (Exception ex) { 
                 PluginContext.Log.Error(ex.Message, ex);
             }
-            #pragma warning restore CA1031 // Do not catch general exception types
-            #pragma warning disable CA1031 // Do not catch general exception types
             // Each subscription is disposed in its own try so one failure does not leave the rest
             // undisposed.
             while (subscriptions.Any()) {
@@ -142,8 +140,6 @@ namespace Plugin
                     PluginContext.Log.Error(ex.Message, ex);
                 }
             }
-            #pragma warning restore CA1031 // Do not catch general exception types
-            #pragma warning disable CA1031 // Do not catch general exception types
             try { 
                 Awesome.Iiko.ViewSession.ViewSession.Shutdown();
             }   
