@@ -84,7 +84,7 @@ namespace Plugin
                         item.Environment = Consts.ReleaseType;
                         item.Release = Consts.ReleaseVersion;
                         item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
-                        // Information and Debug-level messages only become breadcrumbs attached to
+                        // Information messages only become breadcrumbs attached to
                         // later warnings and errors; Verbose and Debug are not kept at all.
                         item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
                         item.DefaultTags.Add("ProjectName", Consts.ProjectName);
