@@ -16,7 +16,6 @@ namespace Plugin
         /// <summary>
         /// Sentry (Глитчтип) ключ
         /// </summary>
-        /// 
         public const string SentryDsn = "https://public_key@sentry.example/1";
         
         #endregion
